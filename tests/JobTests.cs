@@ -165,14 +165,14 @@ public class JobTests
 		Load("MainGame");
 		ObstacleSpawn spawn = Object.FindObjectOfType<ObstacleSpawn>();
 		Assert.Equal((false, 10), (spawn.wallMaterial == spawn.GetCloneWallMaterial(), Object.FindObjectsOfType<Renderer>().Count(r => r.material == spawn.GetCloneWallMaterial())));
-		Put(new Vector3(0, 0, 25.5f));
-		Put(new Vector3(0, 0, 35.5f));
-		Application.Frame();
-		Assert.Equal(new float[] { 30, 40, 50, 60, 70 }, Obstacles.Select(o => o.transform.position.z));
 		int hidden = 0;
-		for (int i = 0; i < 300; i++, Obstacles[0].RandomPositionAndState())
-			hidden += Obstacles[0].bonusObjects[0].activeSelf ? 0 : 1;
-		Assert.InRange(hidden, 60, 140);
+		for (int i = 0; i < 300; i++)
+		{
+			Put(new Vector3(0, 0, 25.5f + 10 * i));
+			Application.Frame();
+			hidden += Obstacles[4].bonusObjects[0].activeSelf ? 0 : 1;
+		}
+		Assert.Equal((3010, 3050, true), (Obstacles[0].transform.position.z, Obstacles[4].transform.position.z, hidden is > 60 and < 140));
 	}
 
 	[Fact]
