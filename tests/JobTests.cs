@@ -140,6 +140,7 @@ public class JobTests
 		Assert.Equal(("1", "sound: gap\n"), (Text("score"), Said()));
 		GameObject cube = Obstacles[0].bonusObjects[0];
 		cube.SetActive(true);
+		cube.transform.localPosition = new Vector3(0, 0, 5);
 		Put(cube.transform.position);
 		Assert.Equal(("2", "sound: pickup\n", false), (Text("score"), Said(), cube.activeSelf));
 	}
