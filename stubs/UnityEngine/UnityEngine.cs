@@ -220,7 +220,10 @@ public class Renderer : Component
 public class AudioSource : Behaviour
 {
 	public void Play() => WriteLine("sound: " + gameObject.name);
-	public void Stop() { }
+
+	public void Stop()
+	{
+	}
 }
 
 public class Animator : Behaviour
