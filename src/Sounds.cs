@@ -27,8 +27,7 @@ public class Sounds : MonoBehaviour
 	public void PlayDestroyBallSound()
 	{
 		// Picks one of the two destroy sounds with equal chance.
-		int ran1 = Random.Range(0,2);
-		if(ran1 == 0)
+		if(Random.Range(0,2) == 0)
 		{
 			destroySound1.Play();
 		}
