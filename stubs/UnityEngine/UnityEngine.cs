@@ -331,8 +331,11 @@ public static class Application
 				now.UnionWith(new[] { (a, b), (b, a) });
 		// On a new overlap each side hears of the other.
 		foreach ((Collider a, Collider b) in now.Except(touching).ToList())
+		{
+			bool trigger = a.isTrigger || b.isTrigger;
 			if (a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy)
-				a.gameObject.Send(a.isTrigger || b.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter", a.isTrigger || b.isTrigger ? b : new Collision { gameObject = b.gameObject });
+				a.gameObject.Send(trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : new Collision { gameObject = b.gameObject });
+		}
 		touching = now;
 	}
 }
